@@ -63,21 +63,14 @@ namespace UnityEngine
 			return bilesenler.OfType<T>().ToArray();
 		}
 
-		public T GetComponent<T>() where T : Component, new()
-		{
-			return GetComponents<T>().FirstOrDefault() ?? (T)AddComponent(typeof(T));
-		}
+		public T GetComponent<T>() where T : Component, new() => bulYaDaEkle<T>(new[] { this });
+		public T GetComponentInChildren<T>() where T : Component, new() => bulYaDaEkle<T>(altAgac());
+		public T GetComponentInParent<T>() where T : Component, new() => bulYaDaEkle<T>(ustler());
 
-		public T GetComponentInChildren<T>() where T : Component, new()
+		// The first such component on these objects; where there is none, the scene would hold one here.
+		T bulYaDaEkle<T>(IEnumerable<GameObject> nesneler) where T : Component
 		{
-			return altAgac().SelectMany(g => g.GetComponents<T>()).FirstOrDefault() ?? (T)AddComponent(typeof(T));
-		}
-
-		public T GetComponentInParent<T>() where T : Component, new()
-		{
-			List<GameObject> ustler = new List<GameObject>();
-			for (Transform t = transform; t != null; t = t.parent) ustler.Add(t.gameObject);
-			return ustler.SelectMany(g => g.GetComponents<T>()).FirstOrDefault() ?? (T)AddComponent(typeof(T));
+			return nesneler.SelectMany(g => g.GetComponents<T>()).FirstOrDefault() ?? (T)AddComponent(typeof(T));
 		}
 
 		public void SendMessage(string methodName, object value = null)
@@ -88,6 +81,11 @@ namespace UnityEngine
 		IEnumerable<GameObject> altAgac()
 		{
 			return new[] { this }.Concat(transform.cocuklar.SelectMany(c => c.gameObject.altAgac()));
+		}
+
+		IEnumerable<GameObject> ustler()
+		{
+			for (Transform t = transform; t != null; t = t.parent) yield return t.gameObject;
 		}
 
 		internal GameObject kopya(string ad)
