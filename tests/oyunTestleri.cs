@@ -61,6 +61,7 @@ public class oyunTestleri
 		Assert.Contains("Text: E-posta veya şifre hatalı", komutlar(oyun, "type inputSifre yanlis", "click btnGirisClick"));
 		Assert.StartsWith("== GameMenu ==", komutlar(oyun, "type inputSifre gizli", "click btnGirisClick"));
 		Assert.Equal("ada@ornek.test", PlayerPrefs.GetString("email"));
+		Assert.False(PlayerPrefs.HasKey("sifre"));
 	}
 
 	[Fact]
@@ -129,6 +130,15 @@ public class oyunTestleri
 		Assert.Contains("txt_sira: Sonuç Yok", oyun.komut("click btnLeaderBoard"));
 		tur(oyun);
 		Assert.Contains("txt_sira: 1.\ntxt_donem: BU HAFTA\ntxtad: 1. Ada\ntxtPuan: 1\n", komutlar(oyun, "click backToMainMenu", "click btnLeaderBoard"));
+		// A second player; with rows 40 high the list is laid out down the scroll content, which grows to hold it.
+		komutlar(oyun, "click openMainMenu", "click resetUserPrefs");
+		uyeOl(oyun, "bora@ornek.test");
+		tur(oyun);
+		komutlar(oyun, "click backToMainMenu", "click btnLeaderBoard");
+		((RectTransform)GameObject.Find("lst_item").transform).sizeDelta = new Vector2(300, 40);
+		oyun.komut("click getMonthlyResults");
+		Assert.Equal(new[] { 0f, -40f }, UnityEngine.Object.FindObjectsOfType<RectTransform>().Where(r => r.name == "lst_item(Clone)").Select(r => r.localPosition.y));
+		Assert.Equal(80, ((RectTransform)GameObject.Find("ScrollContent").transform).sizeDelta.y);
 	}
 
 	[Fact]

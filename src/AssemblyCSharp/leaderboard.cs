@@ -113,6 +113,7 @@ namespace AssemblyCSharp
 			{
 				GameObject.Destroy(go);
 			}
+			liste.Clear();
 			GameObject item = GameObject.Find("lst_item");
 
 			GameObject sira = GameObject.Find("txt_sira");
@@ -144,10 +145,12 @@ namespace AssemblyCSharp
 				float posY = i == 0 ? 0 : (gorect.rect.height * i) * -1;
 				height = height + gorect.rect.height;
 				go.transform.SetParent(content.transform, false);
-				go.transform.position = new Vector3(0, posY, 0);
+				go.transform.localPosition = new Vector3(0, posY, 0);
 				liste.Add(go);
 				i++;
 			}
+			RectTransform tf = content.GetComponentInChildren<RectTransform>();
+			tf.sizeDelta = new Vector2(tf.rect.width, height);
 		}
 
 		public void openMainMenu()

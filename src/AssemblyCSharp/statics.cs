@@ -27,7 +27,6 @@ namespace AssemblyCSharp
 			PlayerPrefs.SetString("ad", ad);
 			PlayerPrefs.SetString("soyad", soyad);
 			PlayerPrefs.SetString("email", email);
-			PlayerPrefs.SetString("sifre", sifre);
 			PlayerPrefs.Save();
 		}
 

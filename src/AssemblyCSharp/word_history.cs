@@ -50,7 +50,8 @@ namespace AssemblyCSharp
         {
             Debug.Log(s);
             // Matching is against the upper-cased input, so stored words must be upper case to
-            // match. It throws if the history has not loaded yet.
+            // match. Until the history has loaded there is nothing to filter.
+            if (rrdata == null) return;
             roomResult[] deneme = rrdata.Where(x => x.word.word.Contains(s.ToUpper())).ToArray();
             this.addWordsToList(deneme);
         }

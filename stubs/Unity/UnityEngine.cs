@@ -159,7 +159,7 @@ namespace UnityEngine
 	{
 		public Transform parent { get; private set; }
 		internal List<Transform> cocuklar = new List<Transform>();
-		public Vector3 position;
+		public Vector3 position, localPosition;
 
 		public Transform Find(string n)
 		{
