@@ -37,12 +37,12 @@ namespace AssemblyCSharp
             GameObject txtSifreObj = GameObject.Find("inpSifre");
             InputField txtAd = txtAdObj.GetComponent<InputField>() as InputField;
             InputField txtSoyad = txtSoyadObj.GetComponent<InputField>() as InputField;
-            InputField txtGECKOLevel = txtmailObj.GetComponent<InputField>() as InputField;
+            InputField txtEposta = txtmailObj.GetComponent<InputField>() as InputField;
             InputField txtSifre = txtSifreObj.GetComponent<InputField>() as InputField;
 
             string ad = txtAd.text;
             string soyad = txtSoyad.text;
-            string eposta = txtGECKOLevel.text;
+            string eposta = txtEposta.text;
             string sifre = txtSifre.text;
             bool cinsiyet_erkek = tErkek.isOn;
             bool cinsiyet_kadin = tKadin.isOn;
