@@ -89,7 +89,7 @@ namespace AssemblyCSharp
                             // The pause dialog is found and closed only once questions arrive;
                             // until then dc is null and pauseGame would throw.
                             dc.Close();
-                            tmeshCo = countdownObj.GetComponent<TextMeshProUGUI>() as TextMeshProUGUI;
+                            tmeshCo = countdownObj.GetComponent<TextMeshProUGUI>();
                             // An empty data array makes Dequeue throw here, leaving started false
                             // so the clock never runs.
                             soru = statics.aktif_sorular.Dequeue();
@@ -273,7 +273,7 @@ namespace AssemblyCSharp
         {
             statics.aktif_soru_id = soru.id;
             GameObject txtQuestion = GameObject.Find("soru_txt");
-            Text soruTxt = txtQuestion.GetComponent<Text>() as Text;
+            Text soruTxt = txtQuestion.GetComponent<Text>();
 
             soruTxt.text = "Which of the following expressions is synonymous with  "+soru.word;
 
@@ -284,11 +284,11 @@ namespace AssemblyCSharp
             GameObject txte = GameObject.Find("lbl_e");
 
 
-            Text lbla = txta.GetComponent<Text>() as Text;
-            Text lblb = txtb.GetComponent<Text>() as Text;
-            Text lblc = txtc.GetComponent<Text>() as Text;
-            Text lbld = txtd.GetComponent<Text>() as Text;
-            Text lble = txte.GetComponent<Text>() as Text;
+            Text lbla = txta.GetComponent<Text>();
+            Text lblb = txtb.GetComponent<Text>();
+            Text lblc = txtc.GetComponent<Text>();
+            Text lbld = txtd.GetComponent<Text>();
+            Text lble = txte.GetComponent<Text>();
 
             lbla.text = soru.choices[0];
             lblb.text = soru.choices[1];
@@ -311,11 +311,11 @@ namespace AssemblyCSharp
             GameObject objD = GameObject.Find("DToggle");
             GameObject objE = GameObject.Find("EToggle");
 
-            Toggle tA = objA.GetComponent<Toggle>() as Toggle;
-            Toggle tB = objB.GetComponent<Toggle>() as Toggle;
-            Toggle tC = objC.GetComponent<Toggle>() as Toggle;
-            Toggle tD = objD.GetComponent<Toggle>() as Toggle;
-            Toggle tE = objE.GetComponent<Toggle>() as Toggle;
+            Toggle tA = objA.GetComponent<Toggle>();
+            Toggle tB = objB.GetComponent<Toggle>();
+            Toggle tC = objC.GetComponent<Toggle>();
+            Toggle tD = objD.GetComponent<Toggle>();
+            Toggle tE = objE.GetComponent<Toggle>();
 
             if (tA.isOn) { tmp.Add("A"); }
             if (tB.isOn) { tmp.Add("B"); }

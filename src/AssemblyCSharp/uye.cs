@@ -28,17 +28,17 @@ namespace AssemblyCSharp
         public void btnUyeolClick()
         {
             GameObject gObjKadin = GameObject.Find("tgKadin");
-            Toggle tKadin = gObjKadin.GetComponent<Toggle>() as Toggle;
+            Toggle tKadin = gObjKadin.GetComponent<Toggle>();
             GameObject gObjErkek = GameObject.Find("tgErkek");
-            Toggle tErkek = gObjErkek.GetComponent<Toggle>() as Toggle;
+            Toggle tErkek = gObjErkek.GetComponent<Toggle>();
             GameObject txtAdObj = GameObject.Find("inpAd");
             GameObject txtSoyadObj = GameObject.Find("inpSoyad");
             GameObject txtmailObj = GameObject.Find("inpEposta");
             GameObject txtSifreObj = GameObject.Find("inpSifre");
-            InputField txtAd = txtAdObj.GetComponent<InputField>() as InputField;
-            InputField txtSoyad = txtSoyadObj.GetComponent<InputField>() as InputField;
-            InputField txtEposta = txtmailObj.GetComponent<InputField>() as InputField;
-            InputField txtSifre = txtSifreObj.GetComponent<InputField>() as InputField;
+            InputField txtAd = txtAdObj.GetComponent<InputField>();
+            InputField txtSoyad = txtSoyadObj.GetComponent<InputField>();
+            InputField txtEposta = txtmailObj.GetComponent<InputField>();
+            InputField txtSifre = txtSifreObj.GetComponent<InputField>();
 
             string ad = txtAd.text;
             string soyad = txtSoyad.text;

@@ -87,17 +87,17 @@ namespace AssemblyCSharp
                     GameObject gDefScrolbar = GameObject.Find("defScrolbar");
 
                     GameObject gWord = GameObject.Find("txt_word");
-                    word = gWord.GetComponent<TextMeshProUGUI>() as TextMeshProUGUI;
+                    word = gWord.GetComponent<TextMeshProUGUI>();
                     word.text = tmp.data.word;
 
                     GameObject gTranslate = GameObject.Find("txt_translate");
-                    translate = gTranslate.GetComponent<Text>() as Text;
+                    translate = gTranslate.GetComponent<Text>();
                     // Removes the text "undefined" wherever it appears, which also cuts it out of
                     // longer words.
                     translate.text = tmp.data.translated.Replace("undefined", string.Empty);
 
                     GameObject gSynonyms = GameObject.Find("txt_synonyms");
-                    synonyms = gSynonyms.GetComponent<TextMeshProUGUI>() as TextMeshProUGUI;
+                    synonyms = gSynonyms.GetComponent<TextMeshProUGUI>();
                     string tmpEs = string.Empty;
                     // Each answer is an index into choices; answers {0,2} with choices {a,b,c}
                     // gives "a,c,". Every entry ends with a comma.
@@ -108,11 +108,11 @@ namespace AssemblyCSharp
                     synonyms.text = tmpEs;
 
                     GameObject gpartofspeech = GameObject.Find("txt_partofspeech");
-                    partofspeech = gpartofspeech.GetComponent<TextMeshProUGUI>() as TextMeshProUGUI;
+                    partofspeech = gpartofspeech.GetComponent<TextMeshProUGUI>();
                     partofspeech.text = tmp.data.wordCategory;
 
                     Scrollbar scrol = gDefScrolbar.GetComponent<Scrollbar>();
-                    RectTransform r = gContent.GetComponentInChildren<RectTransform>() as RectTransform;
+                    RectTransform r = gContent.GetComponentInChildren<RectTransform>();
                     float totalholder = 0;
 
                     int count = 0;
@@ -120,17 +120,17 @@ namespace AssemblyCSharp
                     count = 0;
                     foreach (WordsAPI def in tmp.data.WordsAPIResults)
                     {
-                        GameObject lineToAdd = Instantiate(gDefLine) as GameObject;
+                        GameObject lineToAdd = Instantiate(gDefLine);
                         Transform definition = lineToAdd.transform.Find("definition");
                         Transform example = lineToAdd.transform.Find("example");
 
-                        Text def_text = definition.GetComponentInParent<Text>() as Text;
-                        Text exam_text = example.GetComponentInParent<Text>() as Text;
+                        Text def_text = definition.GetComponentInParent<Text>();
+                        Text exam_text = example.GetComponentInParent<Text>();
 
                         def_text.text = def.definition;
                         exam_text.text = String.Join(",", def.examples);
 
-                        RectTransform tmpRT = lineToAdd.GetComponentInChildren<RectTransform>() as RectTransform;
+                        RectTransform tmpRT = lineToAdd.GetComponentInChildren<RectTransform>();
                         // Each copied line is moved down by its own height times its position, so
                         // with a height of 40 the third line sits 80 units below the template.
                         float height = count == 0 ? 0f : tmpRT.rect.height * count * -1;

@@ -102,9 +102,9 @@ namespace AssemblyCSharp
             var grupluKelimeler = data.GroupBy(t => t.word._id, t => t.word, (key, g) => new tmp_word { id = key, kelime = g.FirstOrDefault().word});
             foreach(tmp_word gk in grupluKelimeler)
             {
-                GameObject lineToAdd = Instantiate(line) as GameObject;
-                RectTransform r = lineToAdd.GetComponentInChildren<RectTransform>() as RectTransform;
-                Text text = lineToAdd.GetComponentInChildren<Text>() as Text;
+                GameObject lineToAdd = Instantiate(line);
+                RectTransform r = lineToAdd.GetComponentInChildren<RectTransform>();
+                Text text = lineToAdd.GetComponentInChildren<Text>();
                 lineToAdd.GetComponent<word_button>().wordid = gk.id;
                 text.text = gk.kelime;
 
