@@ -116,8 +116,6 @@ namespace AssemblyCSharp
                     float totalholder = 0;
 
                     int count = 0;
-                    totalholder = 0;
-                    count = 0;
                     foreach (WordsAPI def in tmp.data.WordsAPIResults)
                     {
                         GameObject lineToAdd = Instantiate(gDefLine);
