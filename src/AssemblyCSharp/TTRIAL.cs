@@ -27,14 +27,13 @@ namespace AssemblyCSharp
         public DialogBoxConfig dc;
         private Animator animationObj;
         GameObject gomsg;
-        private float timeLeft = 60;
+        private float timeLeft = statics.oyun_suresi;
         
         void Start()
         {
             
             gomsg = GameObject.Find("DialogLayer");
-            // The inspector value of 60 is always overwritten here, so the round length comes only
-            // from statics.oyun_suresi.
+            // Read again at the start, so the round length comes only from statics.oyun_suresi.
             timeLeft = statics.oyun_suresi;
 
             ws wservice = new ws();
