@@ -74,7 +74,6 @@ namespace AssemblyCSharp
                     }
                     else
                     {
-                        // Stores the password value the server returned, not the one typed in.
                         statics.saveUserPref(tmp.data, ad, soyad, eposta, tmp.sifre);
                         SceneManager.LoadScene("GameMenu");
                     }
